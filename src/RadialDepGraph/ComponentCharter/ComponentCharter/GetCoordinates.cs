@@ -37,5 +37,14 @@ namespace GetCoordinatesNS {
 
             return myPoints;
         }
+
+        public Point[] getPoints( Rectangle rec, int NumberOfPoints ) {
+            calculateRadiusAndCenterPoint( rec );
+            MyPoint[] myPoints = getMyPoints( NumberOfPoints );
+            Point[] points = new Point[NumberOfPoints];
+            for ( int i = 0; i < NumberOfPoints; i++ )
+                points[i] = new Point( centerPointXY.X + myPoints[i].X, centerPointXY.Y + myPoints[i].Y );
+            return points;
+        }
     }
 }

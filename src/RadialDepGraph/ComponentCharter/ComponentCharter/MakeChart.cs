@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing.Drawing2D;
+using GetCoordinatesNS;
 
 namespace ComponentCharter
 {
@@ -697,10 +698,25 @@ namespace ComponentCharter
             if (this.ShowCompDepCheckBox.Checked)
                 drawCompDependencyLines();
             else
+            {
+                checkBoxChanged = true;
                 DrawComponentCircles();
+            }
         }
 
         #region FILE LEVEL
+        private void upDateCoordinatesOfFiles(Component comp)
+        {
+            Point[] points = new GetCoordinates().getPoints(comp.Coordinates, comp.Member.Count);
+            int i = 0;
+            foreach (DictionaryEntry de in comp.Member)
+            {
+                if (FilesHash.ContainsKey(de.Key))
+                    ((File)FilesHash[de.Key]).Coordinates = new Rectangle(points[i].X, points[i].Y, 4, 4);
+                i++;
+            }
+        }
+
         private void drawAFileCircle( File aFile )
         {
             Font drawFont = new Font("Arial", 7);
