@@ -185,7 +185,8 @@ namespace ComponentCharter.Tests {
         public void FocusOnSwapsChecksAndEnablesFileOptionsOnlyForFiles() {
             MenuItem files = View.MenuItems[0].MenuItems[0], components = View.MenuItems[0].MenuItems[1];
             foreach ( bool onFiles in new[] { true, false } ) {
-                ( onFiles ? files : components ).PerformClick();
+                for ( int click = 0; click < 2; click++ )
+                    ( onFiles ? files : components ).PerformClick();
                 Assert.Equal( onFiles, files.Checked );
                 Assert.Equal( !onFiles, components.Checked );
                 foreach ( string name in new[] { "ShowFanInOfFileCheckBox", "ShowFanOutOfFileCheckBox", "ShowExtDepCheckBox" } )
@@ -206,6 +207,9 @@ namespace ComponentCharter.Tests {
                 Assert.InRange( distance, comp.Coordinates.Height * 3 / 8 - 3, comp.Coordinates.Height * 3 / 8 + 3 );
             }
             Assert.False( FileLineDrawn( "Chart.cs", "Layout.cs", Red ) );
+            object ring = Activator.CreateInstance( typeof( MakeChart ).Assembly.GetType( "GetCoordinatesNS.GetCoordinates" ), true );
+            Point[] points = (Point[])ring.GetType().GetMethod( "getPoints" ).Invoke( ring, new object[] { new Rectangle( 0, 0, 200, 100 ), 2 } );
+            Assert.Equal( new Point( 98 + 37, 48 ), points[0] );
             ( (CheckBox)Named( "ShowFanOutOfFileCheckBox" ) ).Checked = true;
             chart.DoubleClickOn( comp.Coordinates );
             Assert.True( FileLineDrawn( "Chart.cs", "Layout.cs", Red ) );

@@ -8,8 +8,8 @@ namespace GetCoordinatesNS {
 
         private void calculateRadiusAndCenterPoint( Rectangle rec ) {
             radius = 3.0 * rec.Height / 8.0;
-            centerPointXY.X = rec.X + rec.Height / 2 - 2;
-            centerPointXY.Y = rec.Y + rec.Width / 2 - 2;
+            centerPointXY.X = rec.X + rec.Width / 2 - 2;
+            centerPointXY.Y = rec.Y + rec.Height / 2 - 2;
 
             Console.WriteLine( "radius: {0}", radius );
             Console.WriteLine( "centerPointXY.X: {0}", centerPointXY.X );

@@ -1003,12 +1003,14 @@ namespace ComponentCharter
       
         private void Files_Click(object sender, System.EventArgs e)
         {
-            focusOnFilesOrComponents();            
+            if (!Files.Checked)
+                focusOnFilesOrComponents();            
         }
 
         private void StrongComponents_Click(object sender, System.EventArgs e)
         {
-            focusOnFilesOrComponents();
+            if (Files.Checked)
+                focusOnFilesOrComponents();
         }
 
         private void ShowFileNamesClicked(object sender, System.EventArgs e)
