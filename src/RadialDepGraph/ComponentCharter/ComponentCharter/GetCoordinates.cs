@@ -26,7 +26,7 @@ namespace GetCoordinatesNS {
             MyPoint[] myPoints = new MyPoint[NumberOfPoints];
             for ( int i = 0; i < NumberOfPoints; i++ ) {
                 myPoints[i] = new MyPoint();
-                double myAngle = 2 * Math.PI * (float)i / (float)NumberOfPoints;
+                double myAngle = 2 * Math.PI * i / NumberOfPoints;
                 myPoints[i].Angle = myAngle;
                 myPoints[i].X = (int)( radius * Math.Cos( myAngle ) );
                 myPoints[i].Y = (int)( radius * Math.Sin( myAngle ) );

@@ -323,7 +323,7 @@ namespace ComponentCharter
                     string[] parts = line.Split('\t');
                     comp.Name = parts[0];
                     comp.Size = Convert.ToInt32(parts[1]);
-                    totalSize += Convert.ToInt32(comp.Size);
+                    totalSize += comp.Size;
                     Console.WriteLine("\t-Comp Name {0}", comp.Name);
                     if (parts.Length > 2)
                     {
@@ -500,8 +500,7 @@ namespace ComponentCharter
                         }
                     }
                 }
-            Rectangle r1 = new Rectangle(1, 1, size, size);
-            return r1;
+            return new Rectangle(1, 1, size, size);
         }
 
         public void DrawComponentCircles()
@@ -549,8 +548,7 @@ namespace ComponentCharter
             circlePen.Color = Color.Cornsilk;
             foreach (Component comp in ComponentsAL)
             {
-                int compSize = Convert.ToInt32(comp.Size);
-                compSize = (int)(30 * Math.Sqrt(((double)compSize / (double)10)) * (double)this.multiply);
+                int compSize = (int)(30 * Math.Sqrt((double)comp.Size / 10) * this.multiply);
                 Rectangle coordiante;
                 if (prevScreenLocation != cRect || this.buttonDrawClicked)
                 {
@@ -721,7 +719,7 @@ namespace ComponentCharter
         {
             Font drawFont = new Font("Arial", 7);
             
-            Rectangle coordiante = ((File)aFile).Coordinates;
+            Rectangle coordiante = aFile.Coordinates;
             
             Pen circlePen = new Pen(Color.DarkTurquoise);
             graphImg.DrawEllipse( circlePen, coordiante );
@@ -847,11 +845,10 @@ namespace ComponentCharter
                 return;
 
             Font drawFont = new Font("Arial", 7);
-            Rectangle r = new Rectangle(mouseX, mouseY, 1, 1);
             Component comp1 = getClicledComponent();
             if (comp1 == null)
                 return;
-            Rectangle rect1; rect1 = new Rectangle();
+            Rectangle rect1 = new Rectangle();
             rect1.X = comp1.Coordinates.X;
             rect1.Y = comp1.Coordinates.Y;
             rect1.Height = comp1.Coordinates.Height;
