@@ -311,7 +311,7 @@ namespace ComponentCharter
 
         public void readFromFileAndFillComponents(string componentFile, string dependencyFile, string topSortFile)
         {
-            Hashtable dependecyFromFile = getComponentDependencyFromFile(dependencyFile);            
+            Hashtable dependencyFromFile = getComponentDependencyFromFile(dependencyFile);            
             ArrayList topSort = getTopoSortFromFile(topSortFile);    
             try //ReadFileAndFillComoponents
             {
@@ -333,7 +333,7 @@ namespace ComponentCharter
                             comp.Member.Add(parts[i], "");
                         }
                     }
-                    comp.DependsOn = (Hashtable)dependecyFromFile[parts[0]];
+                    comp.DependsOn = (Hashtable)dependencyFromFile[parts[0]];
                     ComponentsHash.Add(comp.Name, comp);
                 }//end of while
                 foreach (string comp in topSort)
@@ -476,7 +476,7 @@ namespace ComponentCharter
                     return true;
             return false;
         }
-        private Rectangle getAvailableCordinate(int size)
+        private Rectangle getAvailableCoordinate(int size)
         {
             RectangleF clientRect = graphImg.VisibleClipBounds;
             for (; Y < clientRect.Height; Y += 10)
@@ -549,30 +549,30 @@ namespace ComponentCharter
             foreach (Component comp in ComponentsAL)
             {
                 int compSize = (int)(30 * Math.Sqrt((double)comp.Size / 10) * this.multiply);
-                Rectangle coordiante;
+                Rectangle coordinate;
                 if (prevScreenLocation != cRect || this.buttonDrawClicked)
                 {
-                    coordiante = getAvailableCordinate(compSize);
-                    comp.Coordinates = coordiante;
+                    coordinate = getAvailableCoordinate(compSize);
+                    comp.Coordinates = coordinate;
                     upDateCoordinatesOfFiles(comp);
                 }
                 else
-                    coordiante = comp.Coordinates;
+                    coordinate = comp.Coordinates;
 
-                graphImg.DrawEllipse(circlePen, coordiante);
+                graphImg.DrawEllipse(circlePen, coordinate);
 
                 Brush circleBrush =
                     new LinearGradientBrush(
-                    coordiante,
+                    coordinate,
                     Color.White,
                     Color.Yellow,
                     LinearGradientMode.Vertical);
                 graphImg.FillEllipse(
                     circleBrush,
-                    coordiante);
+                    coordinate);
                 int font_size = 3;
-                if (coordiante.Height > 7)
-                    font_size = coordiante.Height / 7;
+                if (coordinate.Height > 7)
+                    font_size = coordinate.Height / 7;
                 Font drawFont = new Font("Arial", font_size);
                 StringFormat drawFormat = new StringFormat();
                 drawFormat.Alignment = StringAlignment.Center;
@@ -583,13 +583,13 @@ namespace ComponentCharter
                     graphImg.DrawString(remCompWord,
                         drawFont,
                         new SolidBrush(Color.Black),
-                        coordiante, drawFormat);
+                        coordinate, drawFormat);
                 }
                 else
                     graphImg.DrawString(comp.Name,
                         drawFont,
                         new SolidBrush(Color.Black),
-                        coordiante, drawFormat);
+                        coordinate, drawFormat);
             }   
                 if (drawnOnUpperLeftCorner > 2 && this.multiply != 2)
                 {
@@ -719,20 +719,20 @@ namespace ComponentCharter
         {
             Font drawFont = new Font("Arial", 7);
             
-            Rectangle coordiante = aFile.Coordinates;
+            Rectangle coordinate = aFile.Coordinates;
             
             Pen circlePen = new Pen(Color.DarkTurquoise);
-            graphImg.DrawEllipse( circlePen, coordiante );
+            graphImg.DrawEllipse( circlePen, coordinate );
             Brush circleBrush = new LinearGradientBrush(
-                coordiante,
+                coordinate,
                 Color.Blue,
                 Color.DarkRed,
                 LinearGradientMode.Vertical);
-            graphImg.FillEllipse( circleBrush, coordiante );
+            graphImg.FillEllipse( circleBrush, coordinate );
             if (ShowFileNames.Checked)
                 graphImg.DrawString( aFile.Name, drawFont,
                     circleBrush,
-                    coordiante.X + coordiante.Width + 2, coordiante.Y);
+                    coordinate.X + coordinate.Width + 2, coordinate.Y);
         }
 
         private void drawFilesOfComponent( Component comp )
@@ -818,7 +818,7 @@ namespace ComponentCharter
         }
         #endregion
 
-        private Component getClicledComponent()
+        private Component getClickedComponent()
         {
             Rectangle r = new Rectangle(mouseX, mouseY, 1, 1);
             foreach (Component comp in ComponentsAL)
@@ -831,7 +831,7 @@ namespace ComponentCharter
         {
             if (AllowPopUpCheckBox.Checked)
             {
-                Component comp = getClicledComponent();
+                Component comp = getClickedComponent();
                 if (comp == null)
                     return;
                 InfoForm info = new InfoForm();
@@ -845,7 +845,7 @@ namespace ComponentCharter
                 return;
 
             Font drawFont = new Font("Arial", 7);
-            Component comp1 = getClicledComponent();
+            Component comp1 = getClickedComponent();
             if (comp1 == null)
                 return;
             Rectangle rect1 = new Rectangle();
